@@ -1,0 +1,6 @@
+public class GarbageCodeInterface : SingletonBase<GarbageCodeInterface>
+{
+    public void Next()
+    {
+    }
+}
