@@ -5,6 +5,7 @@ using UnityEngine;
 
 PlayerPrefs.FilePath = "game.prefs";
 PlayerPrefs.Load();
+Host.RealTime = true;
 Host.Start();
 string line;
 while ((line = Console.ReadLine()) != null)

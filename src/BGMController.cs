@@ -9,8 +9,6 @@ public class BGMController : MonoBehaviour
 
     private void Awake()
     {
-        Instance = this;
-
         // Only the first copy survives scene loads; a later copy destroys itself here, so the
         // music keeps playing across levels.
         if(FindObjectsOfType(typeof(BGMController)).Length > 1)
@@ -18,6 +16,8 @@ public class BGMController : MonoBehaviour
             Destroy(gameObject);
             return;
         }
+
+        Instance = this;
 
         DontDestroyOnLoad(gameObject);
     }

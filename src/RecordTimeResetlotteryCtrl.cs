@@ -19,7 +19,7 @@ public class RecordTimeResetlotteryCtrl : MonoBehaviour
         yield return new WaitForSeconds(1.5f);
         if (!BuildSetting.Instance.showRedGift)
             yield break;
-        resetCount = GlobalVariableInfor.ResetLotteryCount;
+        resetCount = GlobalVariableInfor.GetResetLotteryCountOfTodays();
     }
 
     // Update is called once per frame

@@ -27,7 +27,14 @@ namespace UnityEngine.Events
         {
             foreach (UnityAction call in listeners.ToArray())
             {
-                call();
+                try
+                {
+                    call();
+                }
+                catch (System.Exception ex)
+                {
+                    Debug.LogError(ex);
+                }
             }
         }
     }
