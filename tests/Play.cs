@@ -87,9 +87,14 @@ static class Play
 
     public static string Log => log.ToString();
 
-    /// <summary>The text shown on the object at the end of <paramref name="path"/>, or null.</summary>
-    public static string Text(string path) =>
-        Host.Screen().Where(l => l.StartsWith(path + ": ") || l.Contains("/" + path + ": ")).Select(l => l.Substring(l.IndexOf(": ") + 2)).LastOrDefault();
+    /// <summary>The text of the active object made last whose path ends with <paramref name="path"/>, or null.</summary>
+    public static string Text(string path)
+    {
+        GameObject go = StandIn.AllObjects().LastOrDefault(g => Path(g).EndsWith("/" + path));
+        return go?.GetComponent<UnityEngine.UI.Text>()?.text ?? go?.GetComponent<TMPro.TextMeshProUGUI>()?.text;
+    }
+
+    static string Path(GameObject go) => go.transform.parent == null ? "/" + go.name : Path(go.transform.parent.gameObject) + "/" + go.name;
 
     public static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
 
