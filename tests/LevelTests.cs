@@ -12,6 +12,9 @@ public class LevelTests
     {
         Play.Start(0.1f, ("lvl_num", 4));
         Assert.Equal("© 版权所有", Play.Text("copyright"));
+        BuildSetting.Instance.showCompanyInfo = false;
+        Assert.Null(Play.Text("copyright"));
+        BuildSetting.Instance.showCompanyInfo = true;
         Play.Run("wait 1");
         Assert.Equal(1, PlayerPrefs.GetInt(GlobalVariableInfor.CumulativeDays));
         Assert.Equal(1, GlobalVariableInfor.CanReviveAwardCount);
