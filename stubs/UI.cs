@@ -42,9 +42,7 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.EventSystems
 {
-    public class BaseEventData { }
-
-    public class PointerEventData : BaseEventData
+    public class PointerEventData
     {
         public PointerEventData(EventSystem eventSystem) { }
     }
@@ -52,11 +50,6 @@ namespace UnityEngine.EventSystems
     public interface IPointerDownHandler
     {
         void OnPointerDown(PointerEventData eventData);
-    }
-
-    public interface IPointerClickHandler
-    {
-        void OnPointerClick(PointerEventData eventData);
     }
 
     public class EventSystem : Behaviour
@@ -101,7 +94,7 @@ namespace UnityEngine.UI
         public Vector2 effectDistance;
     }
 
-    public class Button : Behaviour, IPointerClickHandler
+    public class Button : Behaviour
     {
         public class ButtonClickedEvent : Events.UnityEvent { }
 
