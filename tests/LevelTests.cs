@@ -194,6 +194,10 @@ public class LevelTests
         Play.Run("click Playbtn", "move 3 0", "wait 2", "move -3 0", "wait 2", "click m_CloseButtonOfCash", "wait 0.1");
         Assert.Equal("2", Play.Text("Current_lvl_txt"));
         Assert.Contains("AD SceneVideoAD Complete", Play.Log);
+        Play.Prefs((GlobalVariableInfor.P_HaveMoney, 26f));
+        Play.Run("click Playbtn", "move 0 5", "wait 2", "click Retrybtn", "wait 0.1");
+        Assert.False(Play.Object("StartMenu").activeSelf);
+        Assert.Equal("2", Play.Text("Current_lvl_txt"));
     }
 
     [Fact]
