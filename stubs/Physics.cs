@@ -117,14 +117,14 @@ namespace UnityEngine
 
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = -1)
         {
-            return Colliders().FindAll(c => (layerMask & (1 << c.gameObject.layer)) != 0
+            return Colliders(StandIn.AllObjects()).FindAll(c => (layerMask & (1 << c.gameObject.layer)) != 0
                 && Vector3.Distance(c.transform.position, position) <= radius + c.radius).ToArray();
         }
 
-        static List<Collider> Colliders()
+        static List<Collider> Colliders(List<GameObject> objects)
         {
             List<Collider> list = new List<Collider>();
-            foreach (GameObject go in StandIn.AllObjects())
+            foreach (GameObject go in objects)
             {
                 foreach (Component c in go.components)
                 {
@@ -139,7 +139,8 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
-            foreach (GameObject go in StandIn.AllObjects())
+            List<GameObject> objects = StandIn.AllObjects();
+            foreach (GameObject go in objects)
             {
                 Rigidbody rb = go.GetComponent<Rigidbody>();
                 if (rb != null && !rb.isKinematic)
@@ -152,7 +153,7 @@ namespace UnityEngine
                     rb.acceleration = Vector3.zero;
                 }
             }
-            List<Collider> all = Colliders();
+            List<Collider> all = Colliders(objects);
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Count; i++)
             {
