@@ -90,11 +90,9 @@ static class Play
     /// <summary>The text of the active object made last whose path ends with <paramref name="path"/>, or null.</summary>
     public static string Text(string path)
     {
-        GameObject go = StandIn.AllObjects().LastOrDefault(g => Path(g).EndsWith("/" + path));
+        GameObject go = Host.Find(path, g => true);
         return go?.GetComponent<UnityEngine.UI.Text>()?.text ?? go?.GetComponent<TMPro.TextMeshProUGUI>()?.text;
     }
-
-    static string Path(GameObject go) => go.transform.parent == null ? "/" + go.name : Path(go.transform.parent.gameObject) + "/" + go.name;
 
     public static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
 
