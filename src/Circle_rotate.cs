@@ -13,6 +13,6 @@ public class Circle_rotate : MonoBehaviour
     void Update()
     {
         // Speed is in degrees per second, scaled by frame time.
-        transform.Rotate(transform.up * Speed * Time.deltaTime);
+        transform.Rotate(Vector3.up * Speed * Time.deltaTime);
     }
 }

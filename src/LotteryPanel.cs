@@ -33,9 +33,8 @@ public class LotteryPanel : MonoBehaviour
     //转盘各数值信息
     int[] types = { 0, 1, 2, 3, 4, 5 };
     /// <summary>
-    /// The draw is a number from 0 to 100 inclusive, compared with these upper bounds. Slot 0 gets
-    /// 0 to 9, slot 3 gets 30 to 79 (about half), and slot 5 gets 90 to 99. A draw of 100 matches
-    /// no bound, so targetIndex stays at 0.
+    /// The draw is a number from 0 to 99, compared with these upper bounds. Slot 0 gets 0 to 9,
+    /// slot 3 gets 30 to 79 (half), and slot 5 gets 90 to 99.
     /// </summary>
     int[] chance = { 10, 20, 30, 80, 90, 100 };
 
@@ -195,7 +194,7 @@ public class LotteryPanel : MonoBehaviour
         StartCoroutine(OnPlayLightsAnimator(true));
 
         //随机数
-        int rand = Random.Range(0, 101);
+        int rand = Random.Range(0, 100);
         int targetIndex = 0;
         for (int i = 0; i < chance.Length; i++)
         {
@@ -219,7 +218,7 @@ public class LotteryPanel : MonoBehaviour
         // Adds ten full turns backwards before the stop, e.g. -3600 + -240 = -3840.
         float finalValue = -360f * 10 + endValue;
 
-        t = m_LotteryObj.transform.DORotate(Vector3.forward * finalValue, 4f, RotateMode.Fast).SetEase(Ease.InOutCirc).SetId("UseLottery");
+        t = m_LotteryObj.transform.DORotate(Vector3.forward * finalValue, 4f, RotateMode.FastBeyond360).SetEase(Ease.InOutCirc).SetId("UseLottery");
         t.OnComplete(() =>
         {
             StartCoroutine(OnPlayLightsAnimator(false));

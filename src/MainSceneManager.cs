@@ -141,7 +141,7 @@ public class MainSceneManager : MonoBehaviour
         else
         {
             m_CheckImgOfTask.SetActive(false);
-            m_RedGiftTaskButton.GetComponent<Animator>().enabled = true;
+            m_RedGiftTaskButton.GetComponent<Animator>().enabled = false;
         }
     }
     #endregion
@@ -388,7 +388,7 @@ public class MainSceneManager : MonoBehaviour
         isRotate = false;
         // Kills any earlier spin with this id first so two rotations never stack on the arrow.
         DOTween.Kill("LotteryAnimator");
-        m_ArrowTrans.DORotate(Vector3.forward * -720, 1, RotateMode.Fast)
+        m_ArrowTrans.DORotate(Vector3.forward * -720, 1, RotateMode.FastBeyond360)
             .SetLoops(1).SetEase(Ease.InOutCirc).SetId("LotteryAnimator");
         yield return new WaitForSeconds(1.5f);
         isRotate = true;

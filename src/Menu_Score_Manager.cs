@@ -260,7 +260,7 @@ public class Menu_Score_Manager : MonoBehaviour
             return;
         }
         // When MainSceneManager has no instance, the panel is created from Resources. Otherwise
-        // the mainPanel field is used as it is.
+        // the existing hub's object becomes the mainPanel.
         if (MainSceneManager.Instance==null)
         {
             //如果不存在
@@ -270,6 +270,7 @@ public class Menu_Score_Manager : MonoBehaviour
         }
         else
         {
+            mainPanel = MainSceneManager.Instance.gameObject;
             mainPanel.SetActive(true);
         }
     }
@@ -902,8 +903,7 @@ public class Menu_Score_Manager : MonoBehaviour
         NextLvlMenu.GetComponent<CanvasGroup>().alpha = 1;
         NextLvlMenu.GetComponent<CanvasGroup>().blocksRaycasts = true;
         NextLevel_score_txt.text = "最高分: " + PlayerPrefs.GetInt("bst_score");
-        // The third value uses integer division, 50 / 255, which comes to 0.
-        NextLevel_score_txt.color = new Color(165f / 255f, 228f / 255f, 50 / 255f, 1);
+        NextLevel_score_txt.color = new Color(165f / 255f, 228f / 255f, 50f / 255f, 1);
         NextLevel_score_txt.GetComponent<Shadow>().effectDistance = new Vector2(5, -5);
         EatTheBoxes.eatTheBoxes.Starttoeat = false;
     }
@@ -938,9 +938,9 @@ public class Menu_Score_Manager : MonoBehaviour
 
     public void nextlvl_btn1()
     {
-        // This adds one to the saved level without the wrap at 59 that nextlvl applies. The scene
+        // This adds one to the saved level with the same wrap at 59 that nextlvl applies. The scene
         // loaded later is named by this number as text, so a scene with that name must exist.
-        PlayerPrefs.SetInt("lvl_num", PlayerPrefs.GetInt("lvl_num") + 1);
+        PlayerPrefs.SetInt("lvl_num", PlayerPrefs.GetInt("lvl_num") < 59 ? PlayerPrefs.GetInt("lvl_num") + 1 : 1);
         isNext = true;
         isWin = false;
         NextLvlMenu.GetComponent<CanvasGroup>().alpha = 0;

@@ -30,8 +30,8 @@ public class RedPacketEffectCtrl : MonoBehaviour
     {
         //设置效果向上浮动效果
         m_StartY = this.transform.localPosition.y;
-        // Target is 110 local units below the start, e.g. a start at y=50 ends at y=-60.
-        m_EndY = m_StartY - 110;
+        // Target is 110 local units above the start, e.g. a start at y=50 ends at y=160.
+        m_EndY = m_StartY + 110;
         this.transform.DOLocalMoveY(m_EndY, duration).SetEase(Ease.Linear).OnComplete(() =>
         {
             GameObject.DestroyImmediate(this.gameObject);

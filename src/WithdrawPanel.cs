@@ -48,7 +48,8 @@ public class WithdrawPanel : MonoBehaviour
 
     private void OnEnable()
     {
-        // Each opening resets the target amount to the first tier.
+        // Each opening resets the selection and the target amount to the first tier.
+        GlobalVariableInfor.SelectWithdrawId = 0;
         GlobalVariableInfor.WithdrawTargetMoney = m_Amouts[0];
         CollectInfoEvent.SendEvent(CollectInfoEvent.EventType.UI_Withdraw, new string[] { "提现页面打开", "0" });
         GameInfoEvent.SendGameEvent(GameEventType.UI_Withdraw, new string[] { "提现页面打开", "0" });

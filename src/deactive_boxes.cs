@@ -237,7 +237,7 @@ public class deactive_boxes : MonoBehaviour
             if(!lose)
             {
 
-                PlayerPrefs.SetInt("bst_score", PlayerPrefs.GetInt("bst_score") + ScoreCounter);
+                PlayerPrefs.SetInt("bst_score", Mathf.Max(PlayerPrefs.GetInt("bst_score"), ScoreCounter));
 
                 win = true;
 

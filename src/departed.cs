@@ -54,9 +54,8 @@ public class departed : MonoBehaviour
                 Rigidbody rb = col.GetComponent<Rigidbody>();
                 if (rb != null)
                 {
-                    // Explosion radius 3 with upward modifier 3. Bodies found farther than 3 units
-                    // from the origin get no push.
-                    rb.AddExplosionForce(power, origin, 3f, 3f);
+                    // Explosion over the same radius with upward modifier 3.
+                    rb.AddExplosionForce(power, origin, radius, 3f);
                 }
             }
 

@@ -16,7 +16,8 @@ namespace DG.Tweening
 
     public enum RotateMode
     {
-        Fast
+        Fast,
+        FastBeyond360
     }
 
     public class Tween
@@ -61,8 +62,16 @@ namespace DG.Tweening
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
             Vector3 start = target.eulerAngles;
+            if (mode == RotateMode.Fast)
+            {
+                // The shortest way to the end orientation: whole turns are dropped.
+                Vector3 turn = endValue - start;
+                endValue = start + new Vector3(Shortest(turn.x), Shortest(turn.y), Shortest(turn.z));
+            }
             return To(target, duration, k => target.eulerAngles = start + (endValue - start) * k);
         }
+
+        static float Shortest(float degrees) => ((degrees % 360f) + 540f) % 360f - 180f;
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {

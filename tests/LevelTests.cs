@@ -139,7 +139,7 @@ public class LevelTests
         Assert.Equal(1, PlayerPrefs.GetInt("lvl_num"));
         Assert.Equal(1, PlayerPrefs.GetInt("GemAmount"));
         Assert.Equal(1, GlobalVariableInfor.GetCompleteNumber());
-        Assert.Contains("最高分", Play.Text("NextLevel_score_txt"));
+        Assert.Equal("最高分: 5", Play.Text("NextLevel_score_txt"));
         Assert.Equal(1, Play.Find<Menu_Score_Manager>().Cards[0].playCount);
         Assert.NotNull(Play.Text("m_TipsForCash"));
     }
@@ -217,6 +217,9 @@ public class LevelTests
         Assert.NotEqual(cam, Camera.main.transform.position);
         Play.Run("wait 1.1");
         Assert.Equal("3", Play.Text("Current_lvl_txt"));
+        Play.Start(4, Claimed, ("lvl_num", 59));
+        Play.Run("click Playbtn", "click NextButton(Clone)", "wait 2.1");
+        Assert.Equal(1, PlayerPrefs.GetInt("lvl_num"));
     }
 
     [Fact]

@@ -108,7 +108,9 @@ public class RedPacketTests
         Assert.Equal("余额不足", Play.Text("Tips(Clone)/m_Text"));
         Play.Run("wait 1");
         Assert.Null(Play.Object("Tips(Clone)"));
-        Play.Run("click Withdraw_0", "click WithdrawPanel(Clone)/m_WithdrawButton", "wait 0.1");
+        Play.Run("click WithdrawPanel(Clone)/m_BackButton", "click m_WithdrawButton", "wait 0.1");
+        Assert.True(Play.Object("Withdraw_0").transform.Find("m_SelectObj").gameObject.activeSelf);
+        Play.Run("click WithdrawPanel(Clone)/m_WithdrawButton", "wait 0.1");
         Assert.Null(Play.Object("Tips(Clone)"));
     }
 
@@ -123,7 +125,16 @@ public class RedPacketTests
         Assert.Equal("(剩余10次)", Play.Text("m_RemainingCountText"));
         Assert.Equal("0.3元红包", Play.Text("Lottery_1/m_NameText"));
         Assert.Contains("m_FreeContent: 免费抽奖", Play.Screen);
-        Play.Run("click m_DrawButtonObj", "wait 1");
+        Transform wheel = Play.Object("m_LotteryObj").transform;
+        float turned = 0, last = wheel.eulerAngles.z;
+        Play.Run("click m_DrawButtonObj");
+        for (int i = 0; i < 10; i++)
+        {
+            Play.Run("wait 0.1");
+            turned += Math.Abs((wheel.eulerAngles.z - last + 540) % 360 - 180);
+            last = wheel.eulerAngles.z;
+        }
+        Assert.True(turned > 360, "the wheel turned " + turned + " degrees in its first second");
         Assert.False(Interactable("m_DrawButtonObj"));
         Assert.True(Play.Object("Light_1").transform.GetChild(0).gameObject.activeSelf);
         Play.Run("wait 3.1");
