@@ -37,10 +37,9 @@ public class GlobalVariableInfor
 
     public static string GetRecordTime()        //获取冷却记录的时间
     {
-        string data = GlobalVariableInfor.CoolingTime;
         // When nothing has been saved, the fallback is the default DateTime (year 1) turned into
         // text with the current culture. Callers parsing this string must use the same culture.
-        return PlayerPrefs.GetString(data, new DateTime().ToString());
+        return PlayerPrefs.GetString(CoolingTime, new DateTime().ToString());
     }
     #endregion
 
@@ -50,7 +49,7 @@ public class GlobalVariableInfor
     {
         // Reads the in-memory revive award count, not the HasDailyCheck key, so the result resets
         // to false on every launch.
-        return CanReviveAwardCount > 0 ? true : false;
+        return CanReviveAwardCount > 0;
     }
     #endregion
 
@@ -98,10 +97,9 @@ public class GlobalVariableInfor
     public static readonly string FirstGameTime = "FirstGameTime";      //首次游戏启动连领时间
     public static string GetFirstGameTime()                             //获取首次游戏启动的时间
     {
-        string data = GlobalVariableInfor.FirstGameTime;
         // Same fallback as GetRecordTime: an unsaved value returns the default DateTime as
         // culture-formatted text.
-        return PlayerPrefs.GetString(data, new DateTime().ToString());
+        return PlayerPrefs.GetString(FirstGameTime, new DateTime().ToString());
     }
 
     public static int GetIndexOfRedPacket(string key)                   //根据key值获取红包索引
@@ -177,7 +175,7 @@ public class GlobalVariableInfor
     {
         // Here the day number comes first ("5TodayLogin"), while the RevivesRewardOfDays keys put
         // it last. Both key formats must be kept as they are to read existing saves.
-        return PlayerPrefs.GetInt(days + TodayLogin) == 1 ? true : false;
+        return PlayerPrefs.GetInt(days + TodayLogin) == 1;
     }
 
     public static readonly string RevivesRewardOfDays = "RevivesRewardOfDays";  //领取当天奖励Key
@@ -185,17 +183,17 @@ public class GlobalVariableInfor
     {
         // True means the reward can still be claimed: the flag for the current day is missing or
         // 0.
-        return PlayerPrefs.GetInt(RevivesRewardOfDays + GetCumulativeDays(), 0) == 0 ? true : false;
+        return PlayerPrefs.GetInt(RevivesRewardOfDays + GetCumulativeDays(), 0) == 0;
     }
 
     public static bool IsGetAwardOfAllDays(int days)
     {
-        return PlayerPrefs.GetInt(RevivesRewardOfDays + days, 0) == 0 ? true : false;
+        return PlayerPrefs.GetInt(RevivesRewardOfDays + days, 0) == 0;
     }
     public static readonly string AleadyRevivesAwardOfDays = "AleadyRevivesAwardOfDays";   //今日复活奖励领取记录奖励
     public static bool IsAlreadyReviveAwardOfDays(int days)
     {
-        return PlayerPrefs.GetInt(AleadyRevivesAwardOfDays + days, 0) == 1 ? true : false;
+        return PlayerPrefs.GetInt(AleadyRevivesAwardOfDays + days, 0) == 1;
     }
     public static bool isDailySignIn = false;                       //是否通过每日签到的途径进入随机提现界面
     public static int DefaultSelectDays = 1;                        //每日签到弹出时，初始界面

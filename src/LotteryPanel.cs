@@ -71,7 +71,7 @@ public class LotteryPanel : MonoBehaviour
     {
         m_BackButton.onClick.AddListener(() => { Destroy(gameObject); });
 
-        m_DrawButtonObj.GetComponent<Button>().onClick.AddListener(() => {
+        m_DrawButtonObj.onClick.AddListener(() => {
             // With more than 8 spins left the spin is free. Otherwise it is only granted after a
             // rewarded ad finishes with success.
             if (lotteryCount > 8) 
@@ -102,9 +102,9 @@ public class LotteryPanel : MonoBehaviour
         });
 
         //收货地址按钮
-        m_HarvestAddressButton.GetComponent<Button>().onClick.AddListener(() => { m_AddressPanel.SetActive(true); });
+        m_HarvestAddressButton.onClick.AddListener(() => { m_AddressPanel.SetActive(true); });
         //收货界面保存按钮
-        m_SureButton.GetComponent<Button>().onClick.AddListener(() => 
+        m_SureButton.onClick.AddListener(() => 
         { 
             m_AddressPanel.SetActive(false); 
             StartCoroutine(MainSceneManager.Instance.ShowTips("已保存"));
@@ -188,8 +188,7 @@ public class LotteryPanel : MonoBehaviour
         m_BackButton.interactable = false;
         m_DrawButtonObj.interactable = false;
         //收货地址按钮
-        GameObject obj = m_HarvestAddressButton.GetComponent<Button>().gameObject;
-        obj.GetComponent<Button>().interactable = false;
+        m_HarvestAddressButton.interactable = false;
 
         StartCoroutine(OnPlayLightsAnimator(true));
 
@@ -226,7 +225,7 @@ public class LotteryPanel : MonoBehaviour
 
             m_BackButton.interactable = true;
             m_DrawButtonObj.interactable = true;
-            obj.GetComponent<Button>().interactable = true;
+            m_HarvestAddressButton.interactable = true;
 
 
             if (lotteryCount > 8)

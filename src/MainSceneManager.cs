@@ -78,8 +78,7 @@ public class MainSceneManager : MonoBehaviour
         // claimed.
         if (!GlobalVariableInfor.JudgeIsGetRewardOfNew())
         {
-            GameObject obj = Resources.Load<GameObject>("WangZuanBan/RedPacketCanvas");
-            GameObject.Instantiate(obj);
+            GameObject.Instantiate(Resources.Load<GameObject>("WangZuanBan/RedPacketCanvas"));
         }
         // Hides sign-in once the cycle's days are used up and no revive awards remain; both
         // conditions must hold.

@@ -110,12 +110,12 @@ public class Menu_Score_Manager : MonoBehaviour
         // The vibration toggle's parent object is destroyed here. Start and Viberation still write
         // to vib_btn_on and vib_btn_off after this.
         Destroy(vib_btn_on.transform.parent.gameObject);
-        retryButton = Instantiate(Resources.Load<GameObject>("RetryButton")) as GameObject;
+        retryButton = Instantiate(Resources.Load<GameObject>("RetryButton"));
         retryButton.transform.SetParent(transform, false);
         // Putting the new button first makes it draw beneath the other children of this canvas.
         retryButton.transform.SetAsFirstSibling();
         retryButton.GetComponent<Button>().onClick.AddListener(()=> { retrty_btn1();});
-        NextButton = Instantiate(Resources.Load<GameObject>("NextButton")) as GameObject;
+        NextButton = Instantiate(Resources.Load<GameObject>("NextButton"));
         NextButton.transform.SetParent(transform, false);
         NextButton.transform.SetAsFirstSibling();
         NextButton.GetComponent<Button>().onClick.AddListener(NextBtnOnClick);
@@ -224,11 +224,11 @@ public class Menu_Score_Manager : MonoBehaviour
         
         UpdateSkinInfor();
 
-        GameObject logo = Instantiate(Resources.Load<GameObject>("Logo")) as GameObject;
+        GameObject logo = Instantiate(Resources.Load<GameObject>("Logo"));
         logo.transform.SetParent(StartMenu.transform, false);
         if (BuildSetting.Instance.showMoreGame)
         {
-            moreGame = Instantiate(Resources.Load<GameObject>("MoreGame")) as GameObject;
+            moreGame = Instantiate(Resources.Load<GameObject>("MoreGame"));
             moreGame.transform.SetParent(StartMenu.transform, false);
 
             moreGame.GetComponent<Button>().onClick.AddListener(() =>
@@ -247,7 +247,7 @@ public class Menu_Score_Manager : MonoBehaviour
         gem.GetComponent<RectTransform>().anchoredPosition -= new Vector2(507.57f,38.35f);
         gem.transform.GetChild(0).GetComponent<RectTransform>().anchoredPosition += new Vector2(46.1f,31.9f);
 
-        GemBG = Instantiate(Resources.Load<GameObject>("GemBG")) as GameObject;
+        GemBG = Instantiate(Resources.Load<GameObject>("GemBG"));
         GemBG.transform.SetParent(transform,false);
         // Sibling index 2 puts the gem background behind the later canvas children.
         GemBG.transform.SetSiblingIndex(2);
@@ -296,7 +296,7 @@ public class Menu_Score_Manager : MonoBehaviour
         }
 
         StartMenu.gameObject.SetActive(true);
-        GameObject Skinimg = Instantiate(Resources.Load<GameObject>("SkinImg")) as GameObject;
+        GameObject Skinimg = Instantiate(Resources.Load<GameObject>("SkinImg"));
         Skinimg.transform.SetParent(StartMenu.transform.GetChild(1), false);
 
         EatTheBoxes.eatTheBoxes.Starttoeat = false;
@@ -381,7 +381,7 @@ public class Menu_Score_Manager : MonoBehaviour
     void UpdateSkinInfor()
     {
         Skins_img.transform.GetChild(4).GetChild(1).gameObject.SetActive(false);
-        GameObject videoSkin = Instantiate(Resources.Load<GameObject>("Video_Skin1")) as GameObject;
+        GameObject videoSkin = Instantiate(Resources.Load<GameObject>("Video_Skin1"));
         videoSkin.transform.SetParent(Skins_img.transform.GetChild(4), false);
 
         // Children 4 to 9 are the six skin slots, in the same order as chr_unlcok_1 to _6. Every
@@ -417,7 +417,7 @@ public class Menu_Score_Manager : MonoBehaviour
             else
             {
                 Skins_img.transform.GetChild(ti).GetComponent<Image>().color = new Color(1f, 1f, 1f, 150f / 255f);
-                GameObject temp = Instantiate(Resources.Load<GameObject>("Skin_Lock")) as GameObject;
+                GameObject temp = Instantiate(Resources.Load<GameObject>("Skin_Lock"));
                 temp.transform.SetParent(Skins_img.transform.GetChild(ti), false);
             }
         }
@@ -803,7 +803,7 @@ public class Menu_Score_Manager : MonoBehaviour
         Percentage_txt.transform.parent.GetChild(4).GetComponent<Text>().text = "";
         Percentage_txt.transform.parent.GetChild(2).GetComponent<Shadow>().effectDistance = new Vector2(10, -10);
         EatTheBoxes.eatTheBoxes.Starttoeat = false;
-        GameObject Skinimg = Instantiate(Resources.Load<GameObject>("SkinImg")) as GameObject;
+        GameObject Skinimg = Instantiate(Resources.Load<GameObject>("SkinImg"));
         Skinimg.transform.SetParent(RetryMenu.transform.GetChild(1), false);
     }
 

@@ -175,7 +175,7 @@ public class RedPacketRainPanel : MonoBehaviour
                 m_RemainingTimeText.text = string.Empty;
 
                 //显示最后奖励界面
-                GameObject showRedPacketPanel = Instantiate(Resources.Load<GameObject>("WangZuanBan/RedPacketCanvas"));
+                Instantiate(Resources.Load<GameObject>("WangZuanBan/RedPacketCanvas"));
                 //关闭红包雨倒计时
                 startGame = false;
                 //红包雨关闭后 清除当前界面

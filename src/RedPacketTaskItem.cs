@@ -310,7 +310,7 @@ public class RedPacketTaskItem : MonoBehaviour
     {
         // Loaded from a Resources path, so the prefab must stay at that path under a Resources
         // folder.
-        GameObject showRedPacketPanel = Instantiate(Resources.Load<GameObject>("WangZuanBan/RedPacketCanvas"));
+        Instantiate(Resources.Load<GameObject>("WangZuanBan/RedPacketCanvas"));
     }
 
     private void DisplayButton(bool result1, bool result2)
