@@ -365,7 +365,7 @@ public class MainSceneManager : MonoBehaviour
     private void DisplayRedPointForLottery()
     {
         // The arrow keeps spinning while fewer than 10 spins have been used.
-        if (GlobalVariableInfor.GetUseLotteryCount() < 10)
+        if (GlobalVariableInfor.GetUseLotteryCount() < GlobalVariableInfor.LotteryTotalCount)
         {
             // isRotate throttles restarts: a 1 s two-turn spin, then a 1.5 s wait before the next,
             // so 0.5 s of rest between spins.
