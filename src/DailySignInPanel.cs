@@ -71,7 +71,7 @@ public class DailySignInPanel : MonoBehaviour
             // Both per-day keys are set. DaysItemCtrl reads the "already" state to show the day as
             // claimed.
             PlayerPrefs.SetInt(GlobalVariableInfor.RevivesRewardOfDays+ GlobalVariableInfor.DefaultSelectDays, 1);
-            PlayerPrefs.SetInt(GlobalVariableInfor.AleadyRevivesAwardOfDays + GlobalVariableInfor.DefaultSelectDays, 1);
+            PlayerPrefs.SetInt(GlobalVariableInfor.AlreadyRevivesAwardOfDays + GlobalVariableInfor.DefaultSelectDays, 1);
         // Blocks a second claim until another day item is clicked and re-enables it.
         GlobalVariableInfor.isEnableReviveButton = false;
         CollectInfoEvent.SendEvent(CollectInfoEvent.EventType.DailySign, new string[] { "签到参与", $"第{GlobalVariableInfor.DefaultSelectDays}天签到" });

@@ -16,7 +16,7 @@ public class DaysItemCtrl : MonoBehaviour
     private Button button;
     private int currentDays;
     private bool isCanRevive;
-    private bool isAleadyRevive;
+    private bool isAlreadyRevive;
 
     private void Awake()
     {
@@ -42,14 +42,14 @@ public class DaysItemCtrl : MonoBehaviour
     private void InitInfor()
     {
         isCanRevive = GlobalVariableInfor.IsGetAwardOfAllDays(m_IdOfDays);
-        isAleadyRevive = GlobalVariableInfor.IsAlreadyReviveAwardOfDays(m_IdOfDays);
+        isAlreadyRevive = GlobalVariableInfor.IsAlreadyReviveAwardOfDays(m_IdOfDays);
         // Claimable only if allowed, not yet claimed, and the day has been reached.
-        if (isCanRevive && !isAleadyRevive && currentDays >= m_IdOfDays)
+        if (isCanRevive && !isAlreadyRevive && currentDays >= m_IdOfDays)
         {
             m_Description.text = "可领取";
             m_CompletedMask.SetActive(false);
         }
-        else if (isAleadyRevive)
+        else if (isAlreadyRevive)
         {
             m_Description.text = "已领取";
             m_CompletedMask.SetActive(true);
@@ -76,8 +76,8 @@ public class DaysItemCtrl : MonoBehaviour
 
        
         // Update only ever switches an item to claimed. The other states are set in OnEnable.
-        isAleadyRevive = GlobalVariableInfor.IsAlreadyReviveAwardOfDays(m_IdOfDays);
-        if (isAleadyRevive)
+        isAlreadyRevive = GlobalVariableInfor.IsAlreadyReviveAwardOfDays(m_IdOfDays);
+        if (isAlreadyRevive)
         {
             m_Description.text = "已领取";
             m_CompletedMask.SetActive(true);

@@ -16,18 +16,14 @@ public class GlobalVariableInfor
     /// The key is used as given, so any of the shard keys in the lottery region can be passed. A
     /// key that has never been saved reads as 0.
     /// </summary>
-    public static int GetCardCountInfor(string infor)//根据key值获取碎片数量
+    public static int GetCardCountInfor(string key)//根据key值获取碎片数量
     {
-        return PlayerPrefs.GetInt(infor, 0);
+        return PlayerPrefs.GetInt(key, 0);
     }
 
     #region 解锁大冒险时间
     public static readonly string CoolingTime = "CoolingTime";  //关闭游戏的时间
-    /// <summary>
-    /// Despite the name, this returns only whether at least one task has been completed, not the
-    /// count.
-    /// </summary>
-    public static bool GetCompletedTaskNumber()                 //获取已完成任务数量
+    public static bool HasCompletedTask()                       //是否已有完成的任务
     {
         int count = PlayerPrefs.GetInt(CompletedTaskNumber, 0);
         if (count > 0)
@@ -114,7 +110,7 @@ public class GlobalVariableInfor
 
     public static float WithdrawTargetMoney = 0;                        //随机提现的金额，达到此金额时
     public static readonly float Init_PerCent = 0.27f;                  //起始红包金额比例
-    public static readonly string G_TartgetMoneyIndex = "G_TartgetMoneyIndex";//连领红包金额Key
+    public static readonly string G_TargetMoneyIndex = "G_TartgetMoneyIndex";//连领红包金额Key
     public static readonly string P_HaveMoney = "P_HaveMoney";          //连领红包已获得的所有升级变化的金额
 
     /// <summary>
@@ -140,13 +136,13 @@ public class GlobalVariableInfor
     public static readonly string STs_CountKey = "STs_CountOfDays";
     public static readonly int STs_MaxCount = 5;
 
-    public static int RewardCount_Toady = 0;                               //今日获得碎片红包数量
-    public static string RewardCount_ToadyKey = "RewardCount_ToadyKey";     //碎片红包获得key
+    public static int RewardCount_Today = 0;                               //今日获得碎片红包数量
+    public static string RewardCount_TodayKey = "RewardCount_ToadyKey";     //碎片红包获得key
 
     public static int GetRewardCountOfDays()                               //获取今日获得碎片红包数量
     {
         // Prefixed with the day number, so the count starts again at 0 each new cumulative day.
-        return PlayerPrefs.GetInt(GetCumulativeDays() + RewardCount_ToadyKey, 0);
+        return PlayerPrefs.GetInt(GetCumulativeDays() + RewardCount_TodayKey, 0);
     }
 
     public static int GetLTsOrSTsCount(string key)                         //获取今日碎片兑换次数
@@ -190,10 +186,10 @@ public class GlobalVariableInfor
     {
         return PlayerPrefs.GetInt(RevivesRewardOfDays + days, 0) == 0;
     }
-    public static readonly string AleadyRevivesAwardOfDays = "AleadyRevivesAwardOfDays";   //今日复活奖励领取记录奖励
+    public static readonly string AlreadyRevivesAwardOfDays = "AleadyRevivesAwardOfDays";   //今日复活奖励领取记录奖励
     public static bool IsAlreadyReviveAwardOfDays(int days)
     {
-        return PlayerPrefs.GetInt(AleadyRevivesAwardOfDays + days, 0) == 1;
+        return PlayerPrefs.GetInt(AlreadyRevivesAwardOfDays + days, 0) == 1;
     }
     public static bool isDailySignIn = false;                       //是否通过每日签到的途径进入随机提现界面
     public static int DefaultSelectDays = 1;                        //每日签到弹出时，初始界面
@@ -210,7 +206,7 @@ public class GlobalVariableInfor
     public static readonly string CompleteNumberInfor = "CompleteNumberInfor";          //任务界面完成数的描述
     public static readonly string OpenRedPacketRainNumber = "RedPacketRainNumber";      //开启红包雨次数
     public static readonly string OpenRedPacketRainNumberInfor = "RedPacketRainNumberInfor";//任务界面中开启红包雨次数的描述
-    public static bool OpenRedPackerRainFX = true;                                      //每日的第一次开启红包雨要播放一次领取红包动画
+    public static bool OpenRedPacketRainFX = true;                                      //每日的第一次开启红包雨要播放一次领取红包动画
     public static bool IsOnCooldown = false;                                            //开启红包雨的冷却
     public static readonly string CompleteRedPacketCount = "CompleteRedPacketCount";    //完成红包雨
     public static readonly string CompleteRedPacketCountInfor = "CompleteRedPacketCountInfor";//任务界面中完成红包雨的描述
@@ -227,7 +223,7 @@ public class GlobalVariableInfor
         return PlayerPrefs.GetInt(IsSendCompleteEvent + id, 0) == 1;
     }
 
-    public static string JudegIsCompleteTask(string key)                                //任务是否已完成
+    public static string JudgeIsCompleteTask(string key)                                //任务是否已完成
     {
         return PlayerPrefs.GetString(key, "false");
     }

@@ -15,7 +15,7 @@ public class Load_player_Scene : MonoBehaviour
     int UnloginDays;
     int revivedCount;
     bool isCanRevive;
-    bool isAleadyRevive;
+    bool isAlreadyRevive;
     bool isLogin;
     bool isRefresh;
     private static bool isFirst = true;
@@ -40,7 +40,7 @@ public class Load_player_Scene : MonoBehaviour
 
         if (BuildSetting.Instance.showRedGift)
         {
-            UpdateSaveInfor1();
+            UpdateDaysInfor();
         }
         yield return new WaitForSeconds(1f);
         HideMask();
@@ -62,14 +62,14 @@ public class Load_player_Scene : MonoBehaviour
     }
 
 
-    void UpdateSaveInfor1()
+    void UpdateDaysInfor()
     {
         for (int i = 0; i < GlobalVariableInfor.MaxDaysOfCycle; i++)
         {
             isCanRevive = GlobalVariableInfor.IsGetAwardOfAllDays(i + 1);
-            isAleadyRevive = GlobalVariableInfor.IsAlreadyReviveAwardOfDays(i + 1);
+            isAlreadyRevive = GlobalVariableInfor.IsAlreadyReviveAwardOfDays(i + 1);
             // Counts the days whose award was reissued and has since been claimed.
-            if (isAleadyRevive && !isCanRevive)//如果已补发并且不可以领取,视为补发后被领取,补发数量+1
+            if (isAlreadyRevive && !isCanRevive)//如果已补发并且不可以领取,视为补发后被领取,补发数量+1
             {
                 revivedCount++;
             }
@@ -99,10 +99,10 @@ public class Load_player_Scene : MonoBehaviour
         for (int i = 0; i < GlobalVariableInfor.MaxDaysOfCycle; i++)
         {
             isCanRevive = GlobalVariableInfor.IsGetAwardOfAllDays(i + 1);
-            isAleadyRevive = GlobalVariableInfor.IsAlreadyReviveAwardOfDays(i + 1);
+            isAlreadyRevive = GlobalVariableInfor.IsAlreadyReviveAwardOfDays(i + 1);
             // Only days 1 through days + 1 that can still be claimed and were never reissued add
             // to the count.
-            if (isCanRevive && !isAleadyRevive && (days + 1) >= (i + 1))
+            if (isCanRevive && !isAlreadyRevive && (days + 1) >= (i + 1))
             {
                 GlobalVariableInfor.CanReviveAwardCount++;
             }
@@ -111,15 +111,15 @@ public class Load_player_Scene : MonoBehaviour
         // Stored as days + 1, so a first launch records 1.
         PlayerPrefs.SetInt(GlobalVariableInfor.CumulativeDays, ++days);
         GlobalVariableInfor.Days = GlobalVariableInfor.GetCumulativeDays();
-        GlobalVariableInfor.RewardCount_Toady = GlobalVariableInfor.GetRewardCountOfDays();
+        GlobalVariableInfor.RewardCount_Today = GlobalVariableInfor.GetRewardCountOfDays();
         GlobalVariableInfor.LTs_Count = GlobalVariableInfor.GetLTsOrSTsCount(GlobalVariableInfor.LTs_CountKey);
         GlobalVariableInfor.STs_Count = GlobalVariableInfor.GetLTsOrSTsCount(GlobalVariableInfor.STs_CountKey);
         GC.Collect();
 
-        UpdateSaveInfor2();
+        UpdateLotteryAndTaskInfor();
     }
 
-    void UpdateSaveInfor2()
+    void UpdateLotteryAndTaskInfor()
     {
         GlobalVariableInfor.ResetLotteryCount = GlobalVariableInfor.GetResetLotteryCountOfTodays();
         GlobalVariableInfor.isGetResetCount = true;

@@ -59,7 +59,7 @@ public class LotteryPanel : MonoBehaviour
 
     bool isVideo = false;
 
-    Tweener t;
+    Tweener spinTween;
 
     int count = 0;
     int addCount = 0;
@@ -217,8 +217,8 @@ public class LotteryPanel : MonoBehaviour
         // Adds ten full turns backwards before the stop, e.g. -3600 + -240 = -3840.
         float finalValue = -360f * 10 + endValue;
 
-        t = m_LotteryObj.transform.DORotate(Vector3.forward * finalValue, 4f, RotateMode.FastBeyond360).SetEase(Ease.InOutCirc).SetId("UseLottery");
-        t.OnComplete(() =>
+        spinTween = m_LotteryObj.transform.DORotate(Vector3.forward * finalValue, 4f, RotateMode.FastBeyond360).SetEase(Ease.InOutCirc).SetId("UseLottery");
+        spinTween.OnComplete(() =>
         {
             StartCoroutine(OnPlayLightsAnimator(false));
             OnSpinComplete(targetIndex);
@@ -358,9 +358,9 @@ public class LotteryPanel : MonoBehaviour
         }
     }
 
-    private IEnumerator OnPlayLightsAnimator(bool result)
+    private IEnumerator OnPlayLightsAnimator(bool turnOn)
     {
-        if (result)
+        if (turnOn)
         {
             for (int i = 0; i < m_LightsParentTrans.childCount; i++)
             {
@@ -386,10 +386,10 @@ public class LotteryPanel : MonoBehaviour
         m_LotteryObj.transform.DOKill();
     }
 
-    private void DisplayContent(bool result1,bool result2,bool result3)
+    private void DisplayContent(bool showFree,bool showVideo,bool showNull)
     {
-        m_FreeContent.SetActive(result1);
-        m_VideoContent.SetActive(result2);
-        m_NullContent.SetActive(result3);
+        m_FreeContent.SetActive(showFree);
+        m_VideoContent.SetActive(showVideo);
+        m_NullContent.SetActive(showNull);
     }
 }

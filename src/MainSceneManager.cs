@@ -103,7 +103,7 @@ public class MainSceneManager : MonoBehaviour
     {
         // Re-arms the jelly effect each time the hub is enabled, so it can play again after
         // returning to the scene.
-        GlobalVariableInfor.OpenRedPackerRainFX = true;
+        GlobalVariableInfor.OpenRedPacketRainFX = true;
     }
 
     void Update()
@@ -183,9 +183,9 @@ public class MainSceneManager : MonoBehaviour
             m_RedGiftRainButton.interactable = true;
             m_CoolingTimeText.text = string.Empty;
             isInitEffect = true;
-            // OpenRedPackerRainFX acts as a gate: the coroutine clears it on entry and sets it 1.5
+            // OpenRedPacketRainFX acts as a gate: the coroutine clears it on entry and sets it 1.5
             // s after the last icon, so only one jelly pass runs at a time.
-            if (GlobalVariableInfor.OpenRedPackerRainFX)
+            if (GlobalVariableInfor.OpenRedPacketRainFX)
             {
                 StartCoroutine(DisplayJellyEffect());
             }
@@ -196,7 +196,7 @@ public class MainSceneManager : MonoBehaviour
             m_RedGiftRainButton.interactable = false;
             m_CoolingTimeText.text = ConvertSpanTime(m_CoolingTime);
             m_RedGiftRainButton.transform.localScale = Vector3.one;
-            GlobalVariableInfor.OpenRedPackerRainFX = true;
+            GlobalVariableInfor.OpenRedPacketRainFX = true;
             isInitEffect = false;
             // These calls pass fresh enumerator instances, so they do not match the running
             // coroutines; InitEffect actually ends because isInitEffect is now false.
@@ -209,7 +209,7 @@ public class MainSceneManager : MonoBehaviour
 
     private IEnumerator DisplayJellyEffect()
     {
-        GlobalVariableInfor.OpenRedPackerRainFX = false;
+        GlobalVariableInfor.OpenRedPacketRainFX = false;
         // Icons squash one after another 0.25 s apart; each squash, when done, resets every icon
         // to scale one in 0.1 s.
         foreach (Transform tran in m_Icons)
@@ -228,7 +228,7 @@ public class MainSceneManager : MonoBehaviour
         }
 
         yield return new WaitForSeconds(1.5f);
-        GlobalVariableInfor.OpenRedPackerRainFX = true;
+        GlobalVariableInfor.OpenRedPacketRainFX = true;
 
     }
 

@@ -417,12 +417,12 @@ public class Menu_Score_Manager : MonoBehaviour
             else
             {
                 Skins_img.transform.GetChild(ti).GetComponent<Image>().color = new Color(1f, 1f, 1f, 150f / 255f);
-                GameObject temp = Instantiate(Resources.Load<GameObject>("Skin_Lock"));
-                temp.transform.SetParent(Skins_img.transform.GetChild(ti), false);
+                GameObject skinLock = Instantiate(Resources.Load<GameObject>("Skin_Lock"));
+                skinLock.transform.SetParent(Skins_img.transform.GetChild(ti), false);
             }
         }
 
-        int HasntInvert = 0;
+        int inactiveCount = 0;
 
         // Tiks[0] belongs to the default skin, so character i lights Tiks[i+1]. When no character
         // is active, Tiks[0] is lit instead.
@@ -430,7 +430,7 @@ public class Menu_Score_Manager : MonoBehaviour
         {
             if (Charactors[tii].activeSelf == false)
             {
-                HasntInvert++;
+                inactiveCount++;
             }
             else
             {
@@ -438,7 +438,7 @@ public class Menu_Score_Manager : MonoBehaviour
             }
         }
 
-        if (HasntInvert == Charactors.Length)
+        if (inactiveCount == Charactors.Length)
         {
             Tiks[0].enabled = true;
         }

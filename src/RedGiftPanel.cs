@@ -81,7 +81,7 @@ public class RedGiftPanel : MonoBehaviour
             Destroy(transform.parent.gameObject);
             CloseOperation();
         });
-        GetToadyInfor();
+        GetTodayInfor();
     }
     
     private void CloseOperation()
@@ -155,11 +155,11 @@ public class RedGiftPanel : MonoBehaviour
         CalculateGetMoney();
     }
 
-    private void GetToadyInfor()
+    private void GetTodayInfor()
     {
         GlobalVariableInfor.Days = GlobalVariableInfor.GetCumulativeDays();
         m_CumulativeDays = GlobalVariableInfor.GetCumulativeDays();//获取累计天数
-        index_TargetMoney = GlobalVariableInfor.GetIndexOfRedPacket(GlobalVariableInfor.G_TartgetMoneyIndex);//获取当前进度目标线索引
+        index_TargetMoney = GlobalVariableInfor.GetIndexOfRedPacket(GlobalVariableInfor.G_TargetMoneyIndex);//获取当前进度目标线索引
         targetMoney = GlobalVariableInfor.G_TargetMoney[index_TargetMoney];//根据进度目标线索引 获取对应进度线
         Debug.Log("当前进度目标线 ： " + targetMoney);
         // Day index is capped at 6, so day 7 onward uses the last limit; day 0 would give -1 and
@@ -170,8 +170,8 @@ public class RedGiftPanel : MonoBehaviour
         // E.g. target 100 at limit 0.8 makes 80.00 the most the player can hold today.
         maxMoney_Today = Math.Round(targetMoney * today_UpperLimit, 2);//今天能够达到的 目标上限比例 
         Debug.Log("今天能达到的最大目标线  :" + maxMoney_Today);
-        GlobalVariableInfor.RewardCount_Toady = GlobalVariableInfor.GetRewardCountOfDays();//今天领取红包的次数
-        Debug.Log("今天累计获取奖励次数 " + GlobalVariableInfor.RewardCount_Toady);
+        GlobalVariableInfor.RewardCount_Today = GlobalVariableInfor.GetRewardCountOfDays();//今天领取红包的次数
+        Debug.Log("今天累计获取奖励次数 " + GlobalVariableInfor.RewardCount_Today);
         m_HaveMoney = GlobalVariableInfor.GetMoneyOrPercentOfRedPacket(GlobalVariableInfor.P_HaveMoney);//当前拥有钱数
         Debug.Log("当前拥有金额 ：" + m_HaveMoney);
         
@@ -213,8 +213,8 @@ public class RedGiftPanel : MonoBehaviour
         {
             m_GetCashText.text = CalculateCashRedPacket().ToString("f2") + "元";
         }
-        GlobalVariableInfor.RewardCount_Toady++;
-        PlayerPrefs.SetInt(GlobalVariableInfor.Days + GlobalVariableInfor.RewardCount_ToadyKey, GlobalVariableInfor.RewardCount_Toady);
+        GlobalVariableInfor.RewardCount_Today++;
+        PlayerPrefs.SetInt(GlobalVariableInfor.Days + GlobalVariableInfor.RewardCount_TodayKey, GlobalVariableInfor.RewardCount_Today);
         // Saves the sum as a float, so small rounding errors can pile up in the balance over many
         // packets.
         PlayerPrefs.SetFloat(GlobalVariableInfor.P_HaveMoney, (float)redPacketAmount + m_HaveMoney);
@@ -241,12 +241,12 @@ public class RedGiftPanel : MonoBehaviour
             // Every formula payout is at least 0.1–0.2, even when the gap is tiny.
             redPacketAmount = (Mathf.Max(UnityEngine.Random.Range(0.1f, 0.2f), resultRewardCash));
         }
-        else if (GlobalVariableInfor.RewardCount_Toady <= 2)
+        else if (GlobalVariableInfor.RewardCount_Today <= 2)
         {
             resultRewardCash = (float)Math.Round(Math.Abs((targetMoney * today_UpperLimit - m_HaveMoney)* GetMultiplyPercent(true)), 2);
             redPacketAmount = (Mathf.Max(UnityEngine.Random.Range(0.1f, 0.2f), resultRewardCash));
         }
-        else if (GlobalVariableInfor.RewardCount_Toady <= 5)
+        else if (GlobalVariableInfor.RewardCount_Today <= 5)
         {
             resultRewardCash = (float)Math.Round(Math.Abs((targetMoney * today_UpperLimit - m_HaveMoney)*GetMultiplyPercent(false)), 2);
             redPacketAmount = (Mathf.Max(UnityEngine.Random.Range(0.1f, 0.2f), resultRewardCash));
@@ -317,10 +317,10 @@ public class RedGiftPanel : MonoBehaviour
     {
     }
 
-    private void ShowWhichPanel(bool result1, bool result2, bool result3)
+    private void ShowWhichPanel(bool showNew, bool showCash, bool showOpened)
     {
-        m_RedPacketForNew.SetActive(result1);
-        m_RedPacketForCash.SetActive(result2);
-        m_OpenedRedPacket.SetActive(result3);
+        m_RedPacketForNew.SetActive(showNew);
+        m_RedPacketForCash.SetActive(showCash);
+        m_OpenedRedPacket.SetActive(showOpened);
     }
 }

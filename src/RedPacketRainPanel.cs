@@ -124,14 +124,14 @@ public class RedPacketRainPanel : MonoBehaviour
         startGame = true;
 
         //开始生成红包雨
-        StartCoroutine(InitGenarateRedPacket());
+        StartCoroutine(InitGenerateRedPacket());
     }
 
 
     /// <summary>
     /// 生成红包种子
     /// </summary>
-    IEnumerator InitGenarateRedPacket()
+    IEnumerator InitGenerateRedPacket()
     {
 
 

@@ -88,7 +88,7 @@ public class RedPacketTaskItem : MonoBehaviour
     private void UpdateTaskInfor()
     {
         //服务器中是否存储有 完成信息
-        isCompleteTask = JudegIsCompleteTask();
+        isCompleteTask = JudgeIsCompleteTask();
         //完成任务是否达到目标上限
         switch (m_TaskId)
         {
@@ -159,7 +159,7 @@ public class RedPacketTaskItem : MonoBehaviour
     /// 判断是否任务已完成
     /// </summary>
     /// <returns></returns>
-    private bool JudegIsCompleteTask()
+    private bool JudgeIsCompleteTask()
     {
         bool result = false;
         switch (m_TaskId)
@@ -167,16 +167,16 @@ public class RedPacketTaskItem : MonoBehaviour
             case 1:
                 // Completion flags are stored as the text "true"; bool.Parse throws on any text
                 // other than true or false, case ignored.
-                result = bool.Parse(GlobalVariableInfor.JudegIsCompleteTask(GlobalVariableInfor.CompleteNumberInfor));
+                result = bool.Parse(GlobalVariableInfor.JudgeIsCompleteTask(GlobalVariableInfor.CompleteNumberInfor));
                 break;
             case 2:
-                result = bool.Parse(GlobalVariableInfor.JudegIsCompleteTask(GlobalVariableInfor.OpenRedPacketRainNumberInfor));
+                result = bool.Parse(GlobalVariableInfor.JudgeIsCompleteTask(GlobalVariableInfor.OpenRedPacketRainNumberInfor));
                 break;
             case 3:
-                result = bool.Parse(GlobalVariableInfor.JudegIsCompleteTask(GlobalVariableInfor.CompleteRedPacketCountInfor));
+                result = bool.Parse(GlobalVariableInfor.JudgeIsCompleteTask(GlobalVariableInfor.CompleteRedPacketCountInfor));
                 break;
             case 4:
-                result = bool.Parse(GlobalVariableInfor.JudegIsCompleteTask(GlobalVariableInfor.WatchVideoCountInfor));
+                result = bool.Parse(GlobalVariableInfor.JudgeIsCompleteTask(GlobalVariableInfor.WatchVideoCountInfor));
                 break;
         }
         return result;
@@ -313,11 +313,10 @@ public class RedPacketTaskItem : MonoBehaviour
         Instantiate(Resources.Load<GameObject>("WangZuanBan/RedPacketCanvas"));
     }
 
-    private void DisplayButton(bool result1, bool result2)
+    private void DisplayButton(bool showGo, bool showGetAward)
     {
-        // The first flag shows the go button, the second the claim button.
-        m_GoButtonObj.SetActive(result1);
-        m_GetAwardButtonObj.SetActive(result2);
+        m_GoButtonObj.SetActive(showGo);
+        m_GetAwardButtonObj.SetActive(showGetAward);
     }
 
 

@@ -24,7 +24,7 @@ public class WithdrawPanel : MonoBehaviour
     public float[] m_Amouts;
 
     //当前享有金额
-    private float m_HavsMoney;
+    private float m_HaveMoney;
 
 
     private void Awake()
@@ -57,8 +57,8 @@ public class WithdrawPanel : MonoBehaviour
     private void Update()
     {
         //回归当前红包池中金额
-        m_HavsMoney = GlobalVariableInfor.GetMoneyOrPercentOfRedPacket(GlobalVariableInfor.P_HaveMoney);
-        m_BalanceText.text = m_HavsMoney.ToString("f2") + " 元";
+        m_HaveMoney = GlobalVariableInfor.GetMoneyOrPercentOfRedPacket(GlobalVariableInfor.P_HaveMoney);
+        m_BalanceText.text = m_HaveMoney.ToString("f2") + " 元";
     }
 
     /// <summary>
@@ -67,7 +67,7 @@ public class WithdrawPanel : MonoBehaviour
     private void WithdrawOnClick()
     {
         // A target above the balance shows a tip and returns; an equal balance passes this check.
-        if (GlobalVariableInfor.WithdrawTargetMoney > m_HavsMoney)
+        if (GlobalVariableInfor.WithdrawTargetMoney > m_HaveMoney)
         {
             Debug.Log("余额不足");
             StartCoroutine(MainSceneManager.Instance.ShowTips("余额不足"));

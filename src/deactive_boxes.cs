@@ -54,9 +54,9 @@ public class deactive_boxes : MonoBehaviour
 
         // Collected once at Start. The total sets the share each box adds to progress and the
         // count that means a win.
-        foreach (GameObject BoxLists in GameObject.FindGameObjectsWithTag("box"))
+        foreach (GameObject box in GameObject.FindGameObjectsWithTag("box"))
         {
-            ListOfBoxes.Add(BoxLists);
+            ListOfBoxes.Add(box);
         }
 
         GemNumber = PlayerPrefs.GetInt("GemAmount");
@@ -70,11 +70,11 @@ public class deactive_boxes : MonoBehaviour
         Startprogress = false;
 
         SkipVideo = GameObject.Find("SkipLvl");
-        SkipVideo.GetComponent<Button>().onClick.AddListener(show_video_ads);
+        SkipVideo.GetComponent<Button>().onClick.AddListener(HideSkipVideo);
 
         SkipVideo.SetActive(false);
     }
-    void show_video_ads()
+    void HideSkipVideo()
     {
         SkipVideo.SetActive(false);
     }
@@ -169,8 +169,8 @@ public class deactive_boxes : MonoBehaviour
                 }
             }
 
-            Text ss = Instantiate(score_to_show, Vector2.zero, Quaternion.identity, Canvas.transform);
-            ss.rectTransform.localPosition = new Vector2(0, 180);
+            Text scorePopup = Instantiate(score_to_show, Vector2.zero, Quaternion.identity, Canvas.transform);
+            scorePopup.rectTransform.localPosition = new Vector2(0, 180);
 
             // Score trails ScoreCounter by half a second, so the shown number rises after the
             // pop-up.

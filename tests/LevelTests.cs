@@ -32,7 +32,7 @@ public class LevelTests
         for (int day = 1; day <= 3; day++)
         {
             claimedDays[day - 1] = (GlobalVariableInfor.RevivesRewardOfDays + day, 1);
-            claimedDays[day + 2] = (GlobalVariableInfor.AleadyRevivesAwardOfDays + day, 1);
+            claimedDays[day + 2] = (GlobalVariableInfor.AlreadyRevivesAwardOfDays + day, 1);
         }
         claimedDays[6] = (GlobalVariableInfor.FirstGameTime, tenDaysAgo);
         Play.Start(1.5f, claimedDays);

@@ -78,8 +78,8 @@ public class RedPacketTests
         Assert.InRange(CashPacket(13.5f), 1.25f, 2.5f);
         Assert.Contains("AD video RedGift RewardVideoAD_OpenRedGift", Play.Log);
         Assert.Equal(1, GlobalVariableInfor.GetCompleteRedPacketCount());
-        Assert.InRange(CashPacket(13.5f, ("1" + GlobalVariableInfor.RewardCount_ToadyKey, 3)), 0.62f, 1.25f);
-        Assert.InRange(CashPacket(13.5f, ("1" + GlobalVariableInfor.RewardCount_ToadyKey, 6)), 0.1f, 0.2f);
+        Assert.InRange(CashPacket(13.5f, ("1" + GlobalVariableInfor.RewardCount_TodayKey, 3)), 0.62f, 1.25f);
+        Assert.InRange(CashPacket(13.5f, ("1" + GlobalVariableInfor.RewardCount_TodayKey, 6)), 0.1f, 0.2f);
         Assert.InRange(CashPacket(13.5f, (GlobalVariableInfor.CumulativeDays, 8)), 3.55f, 7.1f);
     }
 
