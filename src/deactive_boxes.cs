@@ -237,8 +237,6 @@ public class deactive_boxes : MonoBehaviour
             if(!lose)
             {
 
-                PlayerPrefs.SetInt("bst_score", Mathf.Max(PlayerPrefs.GetInt("bst_score"), ScoreCounter));
-
                 win = true;
 
                 StartCoroutine(Menu_Score_Manager.MenuManager.nextlvl());
